@@ -479,7 +479,7 @@ namespace Infragistics.Win.UltraWinTree.Samples
 			for(UltraTreeNode tempNode = node;tempNode != null;tempNode = tempNode.Parent)
 			{
 				object val = tempNode.GetCellValue(valueColumn);
-				if(val == propertyValue)
+				if(val != null && val == propertyValue)
 					return false;
 			}
 		
@@ -529,7 +529,7 @@ namespace Infragistics.Win.UltraWinTree.Samples
 		private void ultraTree1_BeforeCellEnterEditMode(object sender, Infragistics.Win.UltraWinTree.BeforeCellEnterEditModeEventArgs e)
 		{
 			if(e.Cell.Column.Index == 0)
-				ultraTree1.PerformAction(UltraTreeAction.EnterEditMode, false, false);
+				e.Cancel = true;
 		}
 
 		private void ultraTree1_AfterCellEnterEditMode(object sender, Infragistics.Win.UltraWinTree.AfterCellEnterEditModeEventArgs e)

@@ -20,6 +20,7 @@ namespace Tests
 		[Category("Size"), Description("How many there are.")]
 		public int Count { get; set; } = 2;
 
+		[Category("Size")]
 		public Part Part { get; set; } = new Part();
 
 		public int Broken => throw new InvalidOperationException();
@@ -32,6 +33,8 @@ namespace Tests
 	{
 		[Description("How deep it sits.")]
 		public int Depth { get; set; } = 1;
+
+		public string Note { get; set; }
 
 		public Part Self => this;
 	}
@@ -77,7 +80,7 @@ namespace Tests
 			Assert.Null(Cell(tree.Nodes[0], "Value"));
 			Assert.Equal(2, Cell(tree.Nodes[1], "Value"));
 			Assert.Equal("What it is called.", Cell(tree.Nodes[2], "Description"));
-			Assert.Equal(new[] { "Depth" }, Texts(tree.Nodes[3].Nodes));
+			Assert.Equal(new[] { "Depth", "Note" }, Texts(tree.Nodes[3].Nodes));
 			Assert.Equal("How deep it sits.", Cell(tree.Nodes[3].Nodes[0], "Description"));
 
 			grid.SelectedObject = null;
@@ -91,7 +94,8 @@ namespace Tests
 			Assert.Equal(new[] { "Naming", "Size" }, Texts(tree.Nodes));
 			Assert.True(tree.Nodes[0].Expanded && tree.Nodes[1].Expanded);
 			Assert.Equal(new[] { "Name" }, Texts(tree.Nodes[0].Nodes));
-			Assert.Equal(new[] { "Count", "Width" }, Texts(tree.Nodes[1].Nodes));
+			Assert.Equal(new[] { "Count", "Part", "Width" }, Texts(tree.Nodes[1].Nodes));
+			Assert.Equal(new[] { "Depth", "Note" }, Texts(tree.Nodes[1].Nodes[1].Nodes));
 
 			ClickButton("&Alphabetic");
 			Assert.Equal(5, tree.Nodes.Count);
@@ -124,6 +128,10 @@ namespace Tests
 		[Fact]
 		public void ReturnKeyPutsActiveCellIntoEditMode()
 		{
+			ClickRow(1);
+			Invoke("OnKeyDown", new KeyEventArgs(Keys.Return));
+			Assert.Empty(tree.Controls.OfType<TextBox>());
+
 			ClickRow(1, valueColumn: true);
 			Invoke("OnKeyDown", new KeyEventArgs(Keys.Return));
 			Assert.Equal("2", tree.Controls.OfType<TextBox>().Single().Text);
