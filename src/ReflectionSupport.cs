@@ -45,8 +45,7 @@ namespace Infragistics.Win.UltraWinTree.Samples
 				{
 					// A getter that throws, or an indexed property needing arguments, gives null,
 					// so null cannot tell a failure from a real null value.
-					object result = propInfo.GetValue( _selectedObject, null );
-					return result;
+					return propInfo.GetValue( _selectedObject, null );
 				}
 				catch
 				{
