@@ -513,7 +513,7 @@ namespace Infragistics.Win.UltraWinTree.Samples
 			// checked at a time.
 			if( e.Tool.Key == "Categorized" || e.Tool.Key == "Alphabetic" )
 			{
-				categorized = e.Tool.Key == "Categorized" ? true : false;
+				categorized = e.Tool.Key == "Categorized";
 				PopulateTree();
 			}
 		}
